@@ -73,7 +73,7 @@ namespace QQGroup.AppStart
             string currDir = Application.StartupPath.ToString();
             Version currOsVersion = Environment.OSVersion.Version;
             Version minOsVersion = new Version("6.2");
-            if (systemDir.Substring(0, 3) == currDir.Substring(0, 3) && currOsVersion.CompareTo(minOsVersion) >= 0)
+            if (systemDir.Length >= 3 && systemDir.Substring(0, 3) == currDir.Substring(0, 3) && currOsVersion.CompareTo(minOsVersion) >= 0)
             {
                 if (MessageBox.Show("检测到您的软件在系统盘下运行，可能会导致部分功能失效。若出现这种情况，请将软件文件夹移动到非系统盘下使用！" +
                     "是否继续运行", "检测到您的软件在系统盘下运行", MessageBoxButtons.YesNo) == DialogResult.No)
@@ -146,7 +146,7 @@ namespace QQGroup.AppStart
                     }
                     if (DR == DialogResult.OK)
                     {
-                        using (var mainFrom = new TMainForm(userLoginInfor))
+                        using (var mainFrom = MainForm = new TMainForm(userLoginInfor))
                         {
                             mainFrom.ShowDialog();
                             Environment.Exit(0);
@@ -157,7 +157,7 @@ namespace QQGroup.AppStart
                 {
                     if (Login.Login(userName, password, ref userLoginInfor))
                     {
-                        using (var mainFrom = new TMainForm(userLoginInfor))
+                        using (var mainFrom = MainForm = new TMainForm(userLoginInfor))
                         {
                             mainFrom.ShowDialog();
                             Environment.Exit(0);
