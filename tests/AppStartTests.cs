@@ -16,6 +16,8 @@ public class AppStartTests : IDisposable
     static readonly string TestDir = AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/');
     static readonly string Built = Path.GetFullPath(Path.Combine(TestDir, "../../../../002_QQGroupAppStart/bin",
         Path.GetFileName(Path.GetDirectoryName(TestDir)), "net48"));
+    // The program's temp folder, set for it so that the project may itself lie under /tmp.
+    static readonly string TempDir = Path.Combine(TestDir, "tmp");
     const string LoginTitle = "\"群发平台2 - 用户登录\"";
 
     string dir;
@@ -38,6 +40,7 @@ public class AppStartTests : IDisposable
     {
         var info = new ProcessStartInfo("mono", "启动程序.exe " + args) { WorkingDirectory = dir, UseShellExecute = false };
         info.EnvironmentVariables["MONO_IOMAP"] = "all";
+        info.EnvironmentVariables["TMPDIR"] = TempDir;
         app = Process.Start(info);
     }
 
@@ -97,7 +100,7 @@ public class AppStartTests : IDisposable
     [Fact]
     public void RunFromTheTempFolderStops()
     {
-        Install(Path.GetTempPath());
+        Install(TempDir);
         Start("");
         Assert.True(WaitFor(() => Windows().Contains("\"提示\"")));
         Assert.False(app.HasExited);
