@@ -8,6 +8,7 @@ namespace QQGroup.AppLogin
     public partial class TLogin : Form
     {
         private TUserInfo userInfo;
+        private string loginMessage;//登录失败的原因
 
         public TLogin()
         {
@@ -15,10 +16,6 @@ namespace QQGroup.AppLogin
             this.Text = PubilcValue.RENSATRACom.GetOEM("Title") + " - 用户登录";
         }
 
-        /// <summary>
-        /// 登录失败的原因
-        /// </summary>
-        public string LoginMessage { get; private set; }
 
         public DialogResult ShowDialog(out TUserInfo userInfo)
         {
@@ -41,7 +38,7 @@ namespace QQGroup.AppLogin
         {
             string message;
             bool ok = TUserCenter.Login(userName, password, ref userInfo, out message);
-            this.LoginMessage = message;
+            this.loginMessage = message;
             return ok;
         }
 
@@ -53,7 +50,7 @@ namespace QQGroup.AppLogin
             }
             else
             {
-                MsgBox.Show(MsgBox.MsgBoxType.仅OK, this, "登录失败：" + this.LoginMessage);
+                MsgBox.Show(MsgBox.MsgBoxType.仅OK, this, "登录失败：" + this.loginMessage);
             }
         }
 
