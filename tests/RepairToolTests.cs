@@ -134,7 +134,7 @@ public class RepairToolTests
 
         string result = Repair.Repair_FailedToLoadControl();
 
-        Assert.Contains("> regsvr32  " + ProgramDir + "\\comdlg32.ocx ", result);
+        Assert.Contains("> regsvr32  \"" + ProgramDir + "\\comdlg32.ocx\" ", result);
         Assert.Contains(result.Trim(), File.ReadAllText(batLog));
     }
 

@@ -14,7 +14,7 @@ namespace SoftRepairTool.BLL
             List<string> arrCmd = new List<string>();
             // Registers comdlg32.ocx from the program folder, so the control file must sit beside
             // the executable.
-            arrCmd.Add(string.Format(" regsvr32  {0}\\comdlg32.ocx ", Configs.GlobalConfig.CurrPath));
+            arrCmd.Add(string.Format(" regsvr32  \"{0}\\comdlg32.ocx\" ", Configs.GlobalConfig.CurrPath));
             // Each method runs its command list through cmd.exe from the program folder, logging
             // output via SaveLog under the "bat_repair" name, and returns the resulting message.
             string sMsg = ProcessHelper.StartCommand(false, Configs.GlobalConfig.CurrPath, Configs.GlobalConfig.CurrCmdExeFullFileName, arrCmd.ToArray(), new ProcessMsgOutput(Utils.Utils.SaveLog), false, "bat_repair");
