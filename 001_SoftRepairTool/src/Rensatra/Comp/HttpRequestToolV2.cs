@@ -33,11 +33,11 @@ namespace Rensatra.Comp
         {
             if (string.IsNullOrEmpty(sRerectToUrl)) return "";
 
-            // Any text containing "http" anywhere counts as absolute and is returned unchanged.
-            if (sRerectToUrl.IndexOf("http") < 0)
+            // A well-formed absolute address is returned unchanged; any other is resolved against
+            // the requested address.
+            if (!Uri.IsWellFormedUriString(sRerectToUrl, UriKind.Absolute))
             {
-                string sProtocolType = sReferUrl.IndexOf("https") > -1 ? "s" : "";//使用与上级相同的协议头
-                return string.Format("http{0}://{1}/{2}", sProtocolType, sHostUrl, sRerectToUrl.TrimStart('/'));
+                return new Uri(new Uri(sReferUrl), sRerectToUrl).AbsoluteUri;//使用与上级相同的协议头
             }
             else return sRerectToUrl;
         }
@@ -242,11 +242,11 @@ namespace Rensatra.Comp
 
                             if (readerEnc == null)
                             {
-                                rs.ResponseData = Encoding.UTF8.GetString(bReturnContent);
+                                rs.ResponseData = Encoding.UTF8.GetString(bReturnContent, 0, chunkSize);
                             }
                             else
                             {
-                                rs.ResponseData = readerEnc.GetString(bReturnContent);
+                                rs.ResponseData = readerEnc.GetString(bReturnContent, 0, chunkSize);
                             }
                         }
                         else//chunked，无法获取长度
@@ -305,8 +305,8 @@ namespace Rensatra.Comp
            bool bWithCookie, Dictionary<HttpRequestHeader, string> dictRequestHeader, string sAccept, string sUserAgent,
             bool bKeepAlive, bool bEnableP3P, bool bAllowRedrect)
         {
-            // Sent as a GET with no body, a 20-second timeout and cookie reuse on.
-            return SendRequest(URL, 20, "GET", null, writeEnc, readerEnc, true, dictRequestHeader, sAccept, sUserAgent,
+            // Sent as a GET with no body.
+            return SendRequest(URL, Timeout, "GET", null, writeEnc, readerEnc, bWithCookie, dictRequestHeader, sAccept, sUserAgent,
                 bKeepAlive, bEnableP3P, bAllowRedrect);
         }
 
