@@ -59,6 +59,7 @@ namespace SoftRepairTool.BLL
                     }
                 }
             }
+            currEvent.Dispose();
 
             return sbView.ToString();
         }
