@@ -295,7 +295,9 @@ namespace QQGroup.AppStart
                 }
                 catch (Exception e)
                 {
+                    // No copy to restart: the start goes on in this file, without the update check.
                     Console.WriteLine(e.Message);
+                    return;
                 }
                 try
                 {
