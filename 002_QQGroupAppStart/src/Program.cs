@@ -69,8 +69,8 @@ namespace QQGroup.AppStart
             }
 
             //检查是否在系统C盘下安装（可能导致部分软件功能失效）
-            string systemDir = Environment.SystemDirectory.ToString();
-            string currDir = Application.StartupPath.ToString();
+            string systemDir = Environment.SystemDirectory;
+            string currDir = Application.StartupPath;
             Version currOsVersion = Environment.OSVersion.Version;
             Version minOsVersion = new Version("6.2");
             if (systemDir.Length >= 3 && systemDir.Substring(0, 3) == currDir.Substring(0, 3) && currOsVersion.CompareTo(minOsVersion) >= 0)
@@ -261,7 +261,7 @@ namespace QQGroup.AppStart
             if (redate != DateTime.MinValue)
             {
                 var tick = Math.Abs((redate - DateTime.Now).Ticks);
-                if (tick / 1E7 >= 86400)
+                if (tick / TimeSpan.TicksPerSecond >= 86400)
                 {
                     MsgBox.Show(MsgBox.MsgBoxType.默认, null, "软件检测到您的系统时间异常。\n"
                         + "这可能会造成您使用软件时发生未知错误，造成软件无法正常使用。\n"
@@ -281,11 +281,11 @@ namespace QQGroup.AppStart
             //复制自己到指定的目录并重启自己            
             if (!Path.GetFileName(Application.ExecutablePath).Equals("启动程序.exe", StringComparison.OrdinalIgnoreCase))
             {
-                if (File.Exists(Application.StartupPath + "\\启动程序.exe".ToLower()))
+                if (File.Exists(Application.StartupPath + "\\启动程序.exe"))
                 {
                     File.Delete(Application.StartupPath + "\\启动程序.exe");
                 }
-                if (File.Exists(Application.StartupPath + "\\启动程序.exe.config".ToLower()))
+                if (File.Exists(Application.StartupPath + "\\启动程序.exe.config"))
                 {
                     File.Delete(Application.StartupPath + "\\启动程序.exe.config");
                 }
@@ -326,7 +326,7 @@ namespace QQGroup.AppStart
                     }
                     try
                     {
-                        File.Delete(path + ".config".ToLower());
+                        File.Delete(path + ".config");
                     }
                     catch (Exception e)
                     {
