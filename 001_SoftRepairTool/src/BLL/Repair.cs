@@ -17,8 +17,7 @@ namespace SoftRepairTool.BLL
             arrCmd.Add(string.Format(" regsvr32  \"{0}\\comdlg32.ocx\" ", Configs.GlobalConfig.CurrPath));
             // Each method runs its command list through cmd.exe from the program folder, logging
             // output via SaveLog under the "bat_repair" name, and returns the resulting message.
-            string sMsg = ProcessHelper.StartCommand(false, Configs.GlobalConfig.CurrPath, Configs.GlobalConfig.CurrCmdExeFullFileName, arrCmd.ToArray(), new ProcessMsgOutput(Utils.Utils.SaveLog), false, "bat_repair");
-            return sMsg;
+            return ProcessHelper.StartCommand(false, Configs.GlobalConfig.CurrPath, Configs.GlobalConfig.CurrCmdExeFullFileName, arrCmd.ToArray(), new ProcessMsgOutput(Utils.Utils.SaveLog), false, "bat_repair");
         }
 
         /// <summary>
@@ -31,8 +30,7 @@ namespace SoftRepairTool.BLL
             // Resets the Winsock catalog; Windows usually needs a restart before this takes
             // effect.
             arrCmd.Add(" netsh winsock reset ");
-            string sMsg = ProcessHelper.StartCommand(false, Configs.GlobalConfig.CurrPath, Configs.GlobalConfig.CurrCmdExeFullFileName, arrCmd.ToArray(), new ProcessMsgOutput(Utils.Utils.SaveLog), false, "bat_repair");
-            return sMsg;
+            return ProcessHelper.StartCommand(false, Configs.GlobalConfig.CurrPath, Configs.GlobalConfig.CurrCmdExeFullFileName, arrCmd.ToArray(), new ProcessMsgOutput(Utils.Utils.SaveLog), false, "bat_repair");
         }
 
         /// <summary>
@@ -42,8 +40,7 @@ namespace SoftRepairTool.BLL
         {
             List<string> arrCmd = new List<string>();
             arrCmd.Add(" ipconfig/flushdns ");
-            string sMsg = ProcessHelper.StartCommand(false, Configs.GlobalConfig.CurrPath, Configs.GlobalConfig.CurrCmdExeFullFileName, arrCmd.ToArray(), new ProcessMsgOutput(Utils.Utils.SaveLog), false,"bat_repair");
-            return sMsg;
+            return ProcessHelper.StartCommand(false, Configs.GlobalConfig.CurrPath, Configs.GlobalConfig.CurrCmdExeFullFileName, arrCmd.ToArray(), new ProcessMsgOutput(Utils.Utils.SaveLog), false,"bat_repair");
         }
     }
 }
