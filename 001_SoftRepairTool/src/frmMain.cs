@@ -54,8 +54,7 @@ namespace SoftRepairTool
             dl.OutInfo += new TOutInfo(OutInfo);
 
             //启动线程下载文件
-            Thread thread;
-            thread =  new Thread(new ThreadStart(dl.StartDownload));
+            Thread thread = new Thread(new ThreadStart(dl.StartDownload));
             // A background thread does not keep the process alive once the form is closed.
             thread.IsBackground = true;
             thread.Start();

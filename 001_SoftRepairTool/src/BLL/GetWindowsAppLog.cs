@@ -49,7 +49,7 @@ namespace SoftRepairTool.BLL
                                 sbView.AppendFormat("类型：{0};\r\n", entry.EntryType);
                                 sbView.AppendFormat("日期：{0};\r\n", entry.TimeGenerated.ToLongDateString());
                                 sbView.AppendFormat("时间:{0};\r\n", entry.TimeGenerated.ToLongTimeString());
-                                sbView.AppendFormat("来源:{0};\r\n", entry.Source.ToString());
+                                sbView.AppendFormat("来源:{0};\r\n", entry.Source);
                                 sbView.AppendFormat("信息：{0};\r\n", entry.Message);
                                 i = i + 1;
                                 // Moves on to the next source name, not the next entry.

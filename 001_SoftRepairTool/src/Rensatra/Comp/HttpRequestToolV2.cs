@@ -65,14 +65,14 @@ namespace Rensatra.Comp
             ResponseResult rs = new ResponseResult();
 
             // No request is made; the caller gets NotFound with a message instead.
-            if (URL == null || string.IsNullOrEmpty(URL))
+            if (string.IsNullOrEmpty(URL))
             {
                 rs.ExceptionMsg = "没有提供待访问的接口地址";
                 rs.CurrHttpStatuCode = HttpStatusCode.NotFound;
                 return rs;
             }
 
-            sMethod = (sMethod).ToUpper();
+            sMethod = sMethod.ToUpper();
 
             HttpWebRequest oHttpWebRequest = null;
             HttpWebResponse oResponse = null;
